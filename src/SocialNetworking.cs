@@ -406,9 +406,9 @@ public class SocialNetworking : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Score posts are sent without asking; promotion tweets need a yes in the dialog. Flags reset
-	/// immediately, before the post result arrives, so achievement selection in
-	/// twitterPostSucceeded sees scorePost as false.
+	/// Score posts are sent without asking; promotion tweets need a yes in the dialog. busyTwitter is
+	/// cleared here; scorePost lasts until twitterPostSucceeded or twitterPostFailed, which pick the
+	/// achievement by it.
 	/// </summary>
 	void AskToTweet(){
 		if (scorePost) {
@@ -427,7 +427,6 @@ public class SocialNetworking : MonoBehaviour
 			});
 		}
 		busyTwitter = false;
-		scorePost = false;
 	}
 
 	//google play games y game center

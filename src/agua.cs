@@ -10,8 +10,8 @@ public class agua : MonoBehaviour {
 		GetComponentInChildren <ParticleRenderer> ().sortingLayerName = "Comunes";
 		GetComponentInChildren <ParticleRenderer> ().sortingOrder = 2;
 		sonido = GetComponent <AudioSource> ();
-		// Volume is a fixed eighth of the music volume setting.
-		sonido.volume = gameData.musicVolume / 8f;
+		// Sound effects take the effects volume setting, on a scale of 8.
+		sonido.volume = gameData.sfxVolume / 8f;
 	}
 
 	void OnTriggerEnter2D(Collider2D col){

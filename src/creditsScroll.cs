@@ -46,8 +46,8 @@ public class creditsScroll : MonoBehaviour
     void changeState()
     {
 		auto = false;
-		// Each drag starts another coroutine, so earlier timers can resume scrolling sooner than 3
-		// seconds after the last drag.
+		// A new drag restarts the timer, so scrolling resumes 3 seconds after the last drag.
+		StopCoroutine("change");
 		StartCoroutine("change");
     }
 

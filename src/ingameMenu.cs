@@ -262,8 +262,8 @@ public class ingameMenu : MonoBehaviour {
 			}
 			// Si aun no has hecho 1000 saltos, te lo reporta
 			if(totalJumps < 1000) {
-				// The increment is the difference between this level's jumps and the stored count,
-				// and may be zero or negative.
+				// The increment is the jumps made in this level: player.jumps started at the stored
+				// total.
 				GooglePlayGames.PlayGamesPlatform.Instance.IncrementAchievement("YOUR_JUMPS_ACHIEVEMENT_ID_1", jumps - totalJumps, null);
 				// Si aun no has hecho 500 saltos, te lo reporta
 				if(totalJumps < 500) {
@@ -382,13 +382,13 @@ public class ingameMenu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The first call, at 0.3s, plays the count sound; later calls at 0.05s each add one grin. At
-	/// least one grin is always shown, even when the score is zero.
+	/// The first call, at 0.3s, plays the count sound; each call adds one grin until the tally
+	/// reaches the grins collected, 0.05s apart.
 	/// </summary>
 	IEnumerator increaseScore(float time){
 		yield return new WaitForSeconds(time);
 		if(time > 0.25f){	sonido.PlayOneShot(sonidoRecuento);	}
-		grinsCounter++;
+		if(grinsCounter < control.score) grinsCounter++;
 		grinsText.text = ((int) grinsCounter) + "/35";
 		if(grinsCounter < control.score){
 			StartCoroutine(increaseScore(0.050f));
@@ -405,7 +405,7 @@ public class ingameMenu : MonoBehaviour {
 		int sec = (int)(control.time % 60);
 		int mili = (int)((control.time - (int)control.time)*1000);
 		timeText.text =  string.Format("{0:00}:{1:00}.{2:000}", min, sec, mili);
-		// After a new record, showStars is not called here and the star chain does not start.
+		// After a new record, waitHighScore plays the record sound first and then goes on with the stars.
 		if(flagHighScore){
 			StartCoroutine("waitHighScore");
 		} else {
@@ -417,6 +417,7 @@ public class ingameMenu : MonoBehaviour {
 		yield return new WaitForSeconds(0.35f);
 		sonido.PlayOneShot(sonidoRecord);
 		highScore.PlayForward();
+		showStars();
 	}
 
 	IEnumerator waitStars() {

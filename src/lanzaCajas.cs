@@ -17,9 +17,9 @@ public class lanzaCajas : MonoBehaviour {
 
 	IEnumerator lanzaCaja() {
 		
-		// Float Range includes both ends, so the wait is minTime to maxTime+1 seconds: 2 to 6 by
+		// Float Range includes both ends, so the wait is minTime to maxTime seconds: 2 to 5 by
 		// default.
-		yield return new WaitForSeconds(Random.Range(minTime,maxTime+1));
+		yield return new WaitForSeconds(Random.Range(minTime,maxTime));
 		// Only launches within 16 units horizontally of the player, but the loop keeps going
 		// either way.
 		if(Mathf.Abs(control.player.transform.position.x - transform.position.x)<16){

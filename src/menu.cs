@@ -329,7 +329,7 @@ public class menu : MonoBehaviour {
 		PlayerPrefs.SetString("Idioma",Localization.language);
 		PlayerPrefs.SetInt("musicVolume",7);
 		PlayerPrefs.SetInt("sfxVolume",3);
-		Application.LoadLevel("menu");
+		Application.LoadLevel("Menu");
 	}
 
 	public void toggleLights(){

@@ -21,12 +21,12 @@ public class menuLevelUpdate : MonoBehaviour {
 				}
 				break;
 			case "estrella2":
-				if((PlayerPrefs.HasKey(mundo.ToString() + gameObject.name + "estrella")) && (PlayerPrefs.GetInt(mundo.ToString() + gameObject.name + "estrella"))>2){
+				if((PlayerPrefs.HasKey(mundo.ToString() + gameObject.name + "estrella")) && (PlayerPrefs.GetInt(mundo.ToString() + gameObject.name + "estrella"))>1){
 					child.gameObject.GetComponent<UISprite>().spriteName = "estrellaOn";
 				}
 				break;
 			case "estrella3":
-				if((PlayerPrefs.HasKey(mundo.ToString() + gameObject.name + "estrella")) && (PlayerPrefs.GetInt(mundo.ToString() + gameObject.name + "estrella"))>1){
+				if((PlayerPrefs.HasKey(mundo.ToString() + gameObject.name + "estrella")) && (PlayerPrefs.GetInt(mundo.ToString() + gameObject.name + "estrella"))>2){
 					child.gameObject.GetComponent<UISprite>().spriteName = "estrellaOn";
 				}
 				break;

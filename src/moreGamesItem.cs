@@ -67,7 +67,7 @@ public class moreGamesItem : MonoBehaviour {
 	}
 
 	private IEnumerator loadImage(){
-		string path = Application.persistentDataPath+"/moregames/" + index + ".jpg";
+		string path = "file://" + Application.persistentDataPath+"/moregames/" + index + ".jpg";
 		WWW www = new WWW(path);
 		yield return www;
 		// An 8x8 texture means the bytes did not decode as an image, so it is treated like an
