@@ -147,7 +147,7 @@ static class Scenes {
 		Button("botonIdiomas", opciones, 0, -100, m.trans7);
 		Button("botonBorrar", opciones, 200, -100, m.trans6);
 
-		GameObject creditos = Make("creditos", m.menuPanels[4], 0, 0);
+		GameObject creditos = Make("listaCreditos", m.menuPanels[4], 0, 0);
 		creditos.AddComponent<UIPanel>();
 		creditos.AddComponent<UIScrollView>();
 		creditos.AddComponent<creditsScroll>();

@@ -52,7 +52,7 @@ public class ingameMenu : MonoBehaviour {
 		socialPanel.spriteName = "Redes_Sociales_Android";
 		// Narrower screens (4:3 is about 1.33, 3:2 is 1.5) get the touch buttons shifted inward;
 		// controls stays hidden until starting() shows it.
-		if(Camera.allCameras[0].aspect < 1.4f){
+		if(Camera.allCameras[0].aspect < 1.6f){
 			controls.SetActive(true);
 			Transform[] tempControl = controls.GetComponentsInChildren<Transform>();
 			// Below 1.3 the shift is larger: left and right move 150 units and jump moves back

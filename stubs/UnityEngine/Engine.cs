@@ -371,6 +371,7 @@ namespace UnityEngine {
 			sceneBuilders[name]();
 			building--;
 			Application.loadedLevel = sceneNames.IndexOf(name);
+			Console.WriteLine("[scene] " + name);
 			foreach (GameObject root in roots.ToArray()) if (!before.Contains(root)) Walk(root, true);
 		}
 	}

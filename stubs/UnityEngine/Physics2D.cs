@@ -94,15 +94,16 @@ namespace UnityEngine {
 			return a.id < b.id ? (a, b) : (b, a);
 		}
 
-		/// <summary>A body that was already beside the box before this step is pushed out
-		/// sideways, else up or down; that part of its velocity stops. Gives the contact point.</summary>
+		/// <summary>A body that was beside the box before this step (level with it, not above or
+		/// below) is pushed out sideways, else up or down; that part of its velocity stops. Gives
+		/// the contact point.</summary>
 		private static Vector2 PushOut(Rigidbody2D body, BoxCollider2D a, Vector2 ac, BoxCollider2D b, Vector2 bc, Vector3 from) {
 			Vector2 was = a.Center(from);
 			float halfW = (a.size.x + b.size.x) / 2, halfH = (a.size.y + b.size.y) / 2;
 			Vector3 p = body.transform.position;
 			float left = Math.Max(ac.x - a.size.x / 2, bc.x - b.size.x / 2), right = Math.Min(ac.x + a.size.x / 2, bc.x + b.size.x / 2);
 			float bottom = Math.Max(ac.y - a.size.y / 2, bc.y - b.size.y / 2), top = Math.Min(ac.y + a.size.y / 2, bc.y + b.size.y / 2);
-			if (halfH - Math.Abs(was.y - bc.y) > 0.01f) {
+			if (halfH - Math.Abs(was.y - bc.y) > 0.01f && halfW - Math.Abs(was.x - bc.x) < 0.01f) {
 				float side = ac.x < bc.x ? -1 : 1;
 				p.x += bc.x + side * halfW - ac.x;
 				if (body.velocity.x * side < 0) body.velocity.x = 0;
