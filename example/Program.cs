@@ -97,6 +97,8 @@ static class Program {
 			if (c is UISprite sprite) line.Append(" sprite " + sprite.spriteName);
 			if (c is UITexture tex) line.Append(" texture " + (tex.mainTexture == null ? "none" : tex.mainTexture.name + " " + tex.mainTexture.width + "x" + tex.mainTexture.height));
 			if (c is UIWidget widget && widget.alpha != 1) line.Append(" alpha " + F(widget.alpha));
+			if (c is UIWidget tint && (tint.color.r != 1 || tint.color.g != 1 || tint.color.b != 1)) line.Append(" color " + F(tint.color.r) + "," + F(tint.color.g) + "," + F(tint.color.b));
+			if (c is cameraControl view) line.Append(" bottom " + F(view.bottomPosition) + (view.followPlayer ? "" : " fixed at " + F(view.yPosition)));
 			if (c is TweenAlpha fade && go.GetComponent<UIWidget>() == null && fade.value != 1) line.Append(" alpha " + F(fade.value));
 			if (c is UIPanel panel && panel.clipOffset.y != 0) line.Append(" clip " + panel.clipOffset);
 			if (c is BoxCollider button && !button.enabled) line.Append(" (off)");

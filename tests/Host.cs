@@ -44,3 +44,32 @@ static class Host {
 		return output;
 	}
 }
+
+static class Shown {
+	/// <summary>The last shown line of the object, or null.</summary>
+	public static string Line(string output, string name) {
+		System.Text.RegularExpressions.MatchCollection all = System.Text.RegularExpressions.Regex.Matches(output, @"(?m)^ *" + System.Text.RegularExpressions.Regex.Escape(name) + @" \(.*$");
+		return all.Count == 0 ? null : all[all.Count - 1].Value.Trim();
+	}
+
+	/// <summary>The object's last shown position.</summary>
+	public static (float x, float y) At(string output, string name) {
+		System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(Line(output, name) ?? "", @"\((-?[\d.]+), (-?[\d.]+)\)");
+		System.Globalization.CultureInfo c = System.Globalization.CultureInfo.InvariantCulture;
+		return (float.Parse(m.Groups[1].Value, c), float.Parse(m.Groups[2].Value, c));
+	}
+
+	/// <summary>The output after the last echo of the command.</summary>
+	public static string After(string output, string command) {
+		return output.Substring(output.LastIndexOf("> " + command));
+	}
+
+	/// <summary>The output before the first echo of the command.</summary>
+	public static string Before(string output, string command) {
+		return output.Substring(0, output.IndexOf("> " + command));
+	}
+
+	public static string LastScene(string output) {
+		return output.Substring(output.LastIndexOf("[scene] ") + 8).Split('\n')[0];
+	}
+}
