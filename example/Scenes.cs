@@ -234,7 +234,9 @@ static class Scenes {
 		Sound(agua, "chapoteo");
 		Make("particulas", agua, 0, 1).AddComponent<ParticleRenderer>();
 		agua.AddComponent<agua>();
-		Make("lanzaCajas", null, -7, 8).AddComponent<lanzaCajas>();
+		lanzaCajas launcher = Make("lanzaCajas", null, -7, 8).AddComponent<lanzaCajas>();
+		launcher.minTime = 4;
+		launcher.maxTime = 6;
 
 		for (int i = 1; i <= 3; i++) {
 			GameObject grin = Make("grin" + i, null, 10 + i, 0.5f);

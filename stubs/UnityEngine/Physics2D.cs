@@ -66,12 +66,10 @@ namespace UnityEngine {
 			foreach (BoxCollider2D a in boxes) {
 				Rigidbody2D body = Body(a);
 				if (body == null || a.isTrigger) continue;
-				foreach (BoxCollider2D b in boxes) {
-					if (b.isTrigger || b.gameObject == a.gameObject) continue;
-					Vector2 ac = a.Center(a.transform.position), bc = b.Center(b.transform.position);
-					if (!Overlap(a, ac, b, bc)) continue;
-					nowTouching[Pair(a, b)] = PushOut(body, a, ac, b, bc, before[body]);
-				}
+				// Every box overlapped before the first push is touched, even where that push
+				// already freed the body from it.
+				List<BoxCollider2D> hit = boxes.FindAll(b => !b.isTrigger && b.gameObject != a.gameObject && Overlap(a, a.Center(a.transform.position), b, b.Center(b.transform.position)));
+				foreach (BoxCollider2D b in hit) nowTouching[Pair(a, b)] = PushOut(body, a, b, before[body]);
 			}
 
 			HashSet<(BoxCollider2D, BoxCollider2D)> nowOverlapping = new HashSet<(BoxCollider2D, BoxCollider2D)>();
@@ -97,23 +95,28 @@ namespace UnityEngine {
 		/// <summary>A body that was beside the box before this step (level with it, not above or
 		/// below) is pushed out sideways, else up or down; that part of its velocity stops. Gives
 		/// the contact point.</summary>
-		private static Vector2 PushOut(Rigidbody2D body, BoxCollider2D a, Vector2 ac, BoxCollider2D b, Vector2 bc, Vector3 from) {
-			Vector2 was = a.Center(from);
+		private static Vector2 PushOut(Rigidbody2D body, BoxCollider2D a, BoxCollider2D b, Vector3 from) {
+			Vector2 ac = a.Center(a.transform.position), bc = b.Center(b.transform.position), was = a.Center(from);
+			bool inside = Overlap(a, ac, b, bc);
 			float halfW = (a.size.x + b.size.x) / 2, halfH = (a.size.y + b.size.y) / 2;
 			Vector3 p = body.transform.position;
 			float left = Math.Max(ac.x - a.size.x / 2, bc.x - b.size.x / 2), right = Math.Min(ac.x + a.size.x / 2, bc.x + b.size.x / 2);
 			float bottom = Math.Max(ac.y - a.size.y / 2, bc.y - b.size.y / 2), top = Math.Min(ac.y + a.size.y / 2, bc.y + b.size.y / 2);
 			if (halfH - Math.Abs(was.y - bc.y) > 0.01f && halfW - Math.Abs(was.x - bc.x) < 0.01f) {
 				float side = ac.x < bc.x ? -1 : 1;
-				p.x += bc.x + side * halfW - ac.x;
-				if (body.velocity.x * side < 0) body.velocity.x = 0;
-				body.transform.position = p;
+				if (inside) {
+					p.x += bc.x + side * halfW - ac.x;
+					if (body.velocity.x * side < 0) body.velocity.x = 0;
+					body.transform.position = p;
+				}
 				return new Vector2(side < 0 ? bc.x - b.size.x / 2 : bc.x + b.size.x / 2, (bottom + top) / 2);
 			}
 			float up = ac.y < bc.y ? -1 : 1;
-			p.y += bc.y + up * halfH - ac.y;
-			if (body.velocity.y * up < 0) body.velocity.y = 0;
-			body.transform.position = p;
+			if (inside) {
+				p.y += bc.y + up * halfH - ac.y;
+				if (body.velocity.y * up < 0) body.velocity.y = 0;
+				body.transform.position = p;
+			}
 			return new Vector2((left + right) / 2, up > 0 ? bc.y + b.size.y / 2 : bc.y - b.size.y / 2);
 		}
 
