@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games plug-in (a sign-in service): sign-in succeeds unless
-// STANDIN_REFUSE names playgames, and answers at the next frame. Each report made while signed in
+// STANDIN_REFUSE names playgames, and answers at the end of the frame. Each report made while signed in
 // is printed as "[playgames] progress|increment|score …"; the achievements and leaderboards views
 // print what was reported in this run.
 using System;

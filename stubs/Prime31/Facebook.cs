@@ -1,6 +1,6 @@
 // Stand-in for the Prime31 Facebook plug-in (a sign-in service): login succeeds with read
 // permissions only, unless STANDIN_REFUSE names facebook; reauthorizing adds the publish ones.
-// Posts are printed as "[facebook] …" and answer success. Answers come at the next frame.
+// Posts are printed as "[facebook] …" and answer success. Answers come at the end of the frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,6 @@
 // Stand-in for the Prime31 Twitter plug-in (a sign-in service): login succeeds unless
 // STANDIN_REFUSE names twitter; a status update is printed as "[twitter] …" and answers success.
-// Answers come at the next frame.
+// Answers come at the end of the frame.
 using System;
 using UnityEngine;
 

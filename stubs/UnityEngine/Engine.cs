@@ -52,7 +52,8 @@ namespace UnityEngine {
 			if (path != null) prefabs[path] = go;
 		}
 
-		/// <summary>Services that answer later (sign-in, posts) call back at the next frame.</summary>
+		/// <summary>Services that answer later (sign-in, posts) call back at the end of the frame,
+		/// after its scripts and coroutines.</summary>
 		internal static void Later(Action action) { later.Add(action); }
 
 		internal static bool Refuses(string service) {
