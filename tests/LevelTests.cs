@@ -74,6 +74,13 @@ public class LevelTests {
 	}
 
 	[Fact]
+	public void ThePlayerJumpsOnlyFromTheGround() {
+		// One jump peaks 3.26 above the start; a second one in the air would lift it past 4.
+		string output = Host.Run(Started + "; press Jump; wait 0.3; press Jump; wait 0.3; show player");
+		Assert.InRange(Shown.At(output, "player").y, 3, 3.8f);
+	}
+
+	[Fact]
 	public void NoGrinCollectedShowsNoGrins() {
 		// Jumping at once clears the grins at x 11 to 13; the second jump clears the spike box.
 		string output = Host.Run(Started + "; hold Horizontal 1; press Jump; wait 3.6; press Jump; wait 12; show grins");
