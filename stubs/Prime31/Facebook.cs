@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace Prime31 {
-	public enum FacebookSessionDefaultAudience { OnlyMe, Friends, Everyone }
+	public enum FacebookSessionDefaultAudience { Friends }
 
 	public class P31Error {
 		public string message;

@@ -305,7 +305,7 @@ namespace UnityEngine {
 			foreach (Object o in map.Values) if (o is Component c && !(c is Transform)) Remap(c, map);
 			building--;
 			copy.transform.position = position ?? source.transform.position;
-			copy.transform.rotation = rotation ?? source.transform.rotation;
+			copy.transform.eulerAngles = rotation.HasValue ? rotation.Value.euler : source.transform.eulerAngles;
 			if (InScene(copy) && copy.activeInHierarchy) Walk(copy, true);
 			return map[original];
 		}
@@ -379,16 +379,12 @@ namespace UnityEngine {
 
 	public static class Time {
 		internal static double now;
-		private static bool inFrame;
 		public static float timeScale = 1;
 		public static float time { get { return (float)now; } }
-		public static float deltaTime { get { return inFrame ? Engine.FrameTime * timeScale : 0; } }
-		public static float unscaledDeltaTime { get { return inFrame ? Engine.FrameTime : 0; } }
+		public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
+		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 
-		internal static void Advance() {
-			inFrame = true;
-			now += Engine.FrameTime * timeScale;
-		}
+		internal static void Advance() { now += Engine.FrameTime * timeScale; }
 	}
 
 	public enum SystemLanguage { English, Spanish, ChineseSimplified }

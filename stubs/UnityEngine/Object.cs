@@ -125,7 +125,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }
@@ -188,11 +187,6 @@ namespace UnityEngine {
 			set { angles = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
 		}
 
-		public Quaternion rotation {
-			get { return new Quaternion(angles); }
-			set { eulerAngles = value.euler; }
-		}
-
 		private static float Wrap(float a) {
 			a %= 360f;
 			return a < 0 ? a + 360f : a;
@@ -214,7 +208,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>A direct child by name, active or not.</summary>

@@ -7,8 +7,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
-		public float gravityScale = 1;
-		public bool isKinematic;
 	}
 
 	public class Collider2D : Behaviour {
@@ -44,8 +42,7 @@ namespace UnityEngine {
 		}
 
 		private static Rigidbody2D Body(Collider2D c) {
-			Rigidbody2D body = c.GetComponent<Rigidbody2D>();
-			return body != null && !body.isKinematic ? body : null;
+			return c.GetComponent<Rigidbody2D>();
 		}
 
 		internal static void Step(float dt) {
@@ -58,7 +55,7 @@ namespace UnityEngine {
 				Rigidbody2D body = Body(box);
 				if (body == null || before.ContainsKey(body)) continue;
 				before[body] = body.transform.position;
-				body.velocity = body.velocity + gravity * (body.gravityScale * dt);
+				body.velocity = body.velocity + gravity * dt;
 				body.transform.position = body.transform.position + (Vector3)(body.velocity * dt);
 			}
 

@@ -36,7 +36,7 @@ namespace UnityEngine {
 	/// held as Euler angles.</summary>
 	public struct Quaternion {
 		internal Vector3 euler;
-		internal Quaternion(Vector3 euler) { this.euler = euler; }
+		private Quaternion(Vector3 euler) { this.euler = euler; }
 		public static Quaternion AngleAxis(float angle, Vector3 axis) { return new Quaternion(axis * angle); }
 	}
 
