@@ -64,8 +64,7 @@ namespace UnityEngine {
 		public static void Frame() {
 			frame++;
 			Time.Advance();
-			List<MonoBehaviour> live = Live();
-			foreach (MonoBehaviour b in live) if (Running(b)) Started(b);
+			foreach (MonoBehaviour b in Live()) if (Running(b)) Started(b);
 			if (Time.timeScale > 0) {
 				foreach (MonoBehaviour b in Live()) if (Running(b) && Started(b)) Call(b, "FixedUpdate");
 				Physics2D.Step(FrameTime);
