@@ -119,9 +119,9 @@ namespace UnityEngine {
 			return !go.destroyed && roots.Contains(t.gameObject);
 		}
 
-		// Awake (once) and OnEnable when an object becomes active; OnDisable when it goes.
+		// Awake (once) and OnEnable when an object becomes active; OnDisable when it goes. The
+		// caller decides for the object itself; its children go with it when they are active.
 		private static void Walk(GameObject go, bool on) {
-			if (!go.active) return;
 			foreach (Component c in go.components.ToArray()) {
 				if (!(c is MonoBehaviour b)) continue;
 				if (on) {
@@ -135,19 +135,12 @@ namespace UnityEngine {
 					StopCoroutines(b, null);
 				}
 			}
-			foreach (Transform child in go.transform.children.ToArray()) Walk(child.gameObject, on);
+			foreach (Transform child in go.transform.children.ToArray()) if (child.gameObject.active) Walk(child.gameObject, on);
 		}
 
 		internal static void ActiveChanged(GameObject go, bool was) {
 			if (building > 0 || !InScene(go) || was == go.activeInHierarchy) return;
-			if (was) {
-				bool self = go.active;
-				go.active = true;
-				Walk(go, false);
-				go.active = self;
-			} else {
-				Walk(go, true);
-			}
+			Walk(go, !was);
 		}
 
 		internal static void Added(Component c) {
@@ -372,7 +365,7 @@ namespace UnityEngine {
 			building--;
 			Application.loadedLevel = sceneNames.IndexOf(name);
 			Console.WriteLine("[scene] " + name);
-			foreach (GameObject root in roots.ToArray()) if (!before.Contains(root)) Walk(root, true);
+			foreach (GameObject root in roots.ToArray()) if (!before.Contains(root) && root.active) Walk(root, true);
 		}
 	}
 
