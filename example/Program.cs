@@ -102,6 +102,7 @@ static class Program {
 			if (c is TweenAlpha fade && go.GetComponent<UIWidget>() == null && fade.value != 1) line.Append(" alpha " + F(fade.value));
 			if (c is UIPanel panel && panel.clipOffset.y != 0) line.Append(" clip " + panel.clipOffset);
 			if (c is BoxCollider button && !button.enabled) line.Append(" (off)");
+			if (c is AudioSource sound && sound.isPlaying) line.Append(" playing " + sound.clip.name + " volume " + sound.volume.ToString("0.###", CultureInfo.InvariantCulture) + (AudioListener.pause ? " (paused)" : ""));
 			if (c is Animator animator) line.Append(animator.GetBool("animate") ? " animate" : "").Append(animator.GetBool("reverse") ? " reverse" : "");
 			if (c is Animation anim) {
 				AnimationState clip = anim[go.name == "luz" ? "pageHologramLight" : "pageHologram"];

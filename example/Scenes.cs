@@ -73,6 +73,7 @@ static class Scenes {
 		root.AddComponent<AudioSource>();
 		m.music = Make("music", root, 0, 0).AddComponent<AudioSource>();
 		m.music.clip = new AudioClip("musica_menu", 60);
+		m.music.loop = true;
 		string[] names = { "inicio", "mundos", "estadisticas", "opciones", "creditos", "masJuegos", "borrar", "idiomas", "ayuda", "acerca", "redes" };
 		m.menuPanels = new GameObject[names.Length];
 		for (int i = 0; i < names.Length; i++) {
@@ -290,6 +291,7 @@ static class Scenes {
 		ingameMenu im = ui.AddComponent<ingameMenu>();
 		im.sonido = ui.AddComponent<AudioSource>();
 		im.music = Make("music", ui, 0, 0).AddComponent<AudioSource>();
+		im.music.loop = true;
 		im.resumeBtn = Button("resumeBtn", ui, 0, 0, null);
 		im.resumeBtn.SetActive(false);
 		im.pauseBtn = Button("pauseBtn", ui, 560, 280, null);

@@ -89,25 +89,28 @@ public class LevelTests {
 
 	[Fact]
 	public void TheCameraFollowsWithinItsDeadZoneAndSwitchesToAFixedHeight() {
-		string output = Host.Run(Started + "; hold Horizontal -1; wait 1; show camera; show player; hold Horizontal 1; wait 2.5; show camera; show player; wait 0.8; show camera; wait 1.2; show camera; show fondoIn");
+		string output = Host.Run(Started + "; hold Horizontal -1; wait 1; show camera; show player; hold Horizontal 1; wait 2.5; show camera; show player; wait 0.8; show camera; wait 1.2; show camera; show fondoIn; show fondo; show sombras");
 		string left = Shown.Before(output, "hold Horizontal 1");
 		Assert.Equal(5.69f, Shown.At(left, "camera").x, 2);
 		string running = output.Substring(output.IndexOf("> hold Horizontal 1"));
 		Assert.Equal(Shown.At(running, "player").x - 1, Shown.At(Shown.Before(running, "wait 0.8"), "camera").x, 1);
 		Assert.Equal(24.4f, Shown.At(running, "fondoIn").x, 1);
+		Assert.True(Shown.At(output, "fondo").x > 0 && Shown.At(output, "sombras").x < 0, output);
 		Assert.Contains("bottom -0.2 fixed at 3", output);
 		Assert.Contains("bottom -2", output);
 	}
 
 	[Fact]
 	public void PauseStopsTimeAndTheKeyWorksOnlyWhilePlaying() {
-		string output = Host.Run("wait 1; call menu loadLevel1_1; wait 0.1; press Pause; show pauseBtn; call ingameMenu startGame; wait 1; hold Horizontal 1; press Pause; show player; wait 1; show player; show ingameMenu; call resumeBtn OnClick; wait 0.5; show player; show controls");
+		string output = Host.Run("wait 1; call menu loadLevel1_1; wait 0.1; press Pause; show pauseBtn; call ingameMenu startGame; wait 1; hold Horizontal 1; press Pause; show player; wait 1; show player; show ingameMenu; call resumeBtn OnClick; wait 0.5; show player; show controls; show music");
 		Assert.DoesNotContain("(off)", Shown.After(output, "show pauseBtn").Substring(0, 60));
 		string paused = Shown.After(output, "press Pause");
 		Assert.Contains("[audio] ingameMenu: sonido-boton", paused);
 		Assert.Equal(Shown.At(paused.Substring(0, paused.IndexOf("> wait 1")), "player").x, Shown.At(paused.Substring(0, paused.IndexOf("> show ingameMenu")), "player").x);
 		Assert.Contains("pauseBtn (560, 280) sprite pauseBtn (off)", paused);
 		Assert.Contains("resumeBtn (0, 0)", paused);
+		Assert.Matches(@"music \(0, 0\) playing musica_mundo[01] volume 0.875 \(paused\)", paused);
+		Assert.DoesNotContain("(paused)", Shown.Line(output, "music"));
 		Assert.DoesNotContain("btn1_left", paused.Substring(0, paused.IndexOf("> call resumeBtn")));
 		Assert.True(Shown.At(output, "player").x > Shown.At(paused.Substring(0, paused.IndexOf("> call")), "player").x + 2);
 		Assert.Contains("btn1_left", Shown.After(output, "show controls"));

@@ -60,7 +60,7 @@ public class MenuTests {
 
 	[Fact]
 	public void VolumesMoveOneBarSaveAndBeepWithinZeroToEight() {
-		string output = Host.Run("wait 1; call menu trans3; wait 1; call menu bajarMusica; call menu subirEfectos; call menu subirMusica; call menu bajarEfectos; wait 0.5; show opciones; prefs",
+		string output = Host.Run("wait 1; call menu trans3; wait 1; call menu bajarMusica; call menu subirEfectos; call menu subirMusica; call menu bajarEfectos; wait 0.5; show opciones; show music; prefs",
 			Host.Saved("musicVolume int 0", "sfxVolume int 8"));
 		Assert.Contains("> call menu bajarMusica\n[audio] menu: negativo volume 1\n> call menu subirEfectos\n[audio] menu: negativo volume 1\n"
 			+ "> call menu subirMusica\n[audio] menu: sonido-boton volume 1\n> call menu bajarEfectos\n[audio] menu: sonido-boton volume 0.875\n", output);
@@ -69,6 +69,7 @@ public class MenuTests {
 		Assert.DoesNotContain("scale", Shown.Line(output, "efectos7"));
 		Assert.Contains("scale (1, 0, 1)", Shown.Line(output, "efectos8"));
 		Assert.Contains("musicVolume\tint\t1\nsfxVolume\tint\t7\n", output);
+		Assert.Equal("music (0, 0) playing musica_menu volume 0.125", Shown.Line(output, "music"));
 		Assert.Contains("[audio] music: musica_menu volume 0.125", Host.Run("wait 0.1", Host.Saved("musicVolume int 1")));
 	}
 

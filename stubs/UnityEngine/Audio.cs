@@ -14,9 +14,11 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1;
+		/// <summary>Set by the scene: a looping sound plays until stopped.</summary>
+		public bool loop;
 		private double playingUntil = -1;
 
-		public bool isPlaying { get { return Time.now < playingUntil; } }
+		public bool isPlaying { get { return loop ? playingUntil >= 0 : Time.now < playingUntil; } }
 
 		public void Play() {
 			if (clip == null) return;
