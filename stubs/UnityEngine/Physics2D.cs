@@ -41,10 +41,6 @@ namespace UnityEngine {
 			return Math.Abs(ac.x - bc.x) < (a.size.x + b.size.x) / 2 && Math.Abs(ac.y - bc.y) < (a.size.y + b.size.y) / 2;
 		}
 
-		private static Rigidbody2D Body(Collider2D c) {
-			return c.GetComponent<Rigidbody2D>();
-		}
-
 		internal static void Step(float dt) {
 			List<BoxCollider2D> boxes = new List<BoxCollider2D>();
 			foreach (GameObject root in Engine.roots.ToArray()) {
@@ -52,7 +48,7 @@ namespace UnityEngine {
 			}
 			Dictionary<Rigidbody2D, Vector3> before = new Dictionary<Rigidbody2D, Vector3>();
 			foreach (BoxCollider2D box in boxes) {
-				Rigidbody2D body = Body(box);
+				Rigidbody2D body = box.GetComponent<Rigidbody2D>();
 				if (body == null || before.ContainsKey(body)) continue;
 				before[body] = body.transform.position;
 				body.velocity = body.velocity + gravity * dt;
@@ -61,7 +57,7 @@ namespace UnityEngine {
 
 			Dictionary<(BoxCollider2D, BoxCollider2D), Vector2> nowTouching = new Dictionary<(BoxCollider2D, BoxCollider2D), Vector2>();
 			foreach (BoxCollider2D a in boxes) {
-				Rigidbody2D body = Body(a);
+				Rigidbody2D body = a.GetComponent<Rigidbody2D>();
 				if (body == null || a.isTrigger) continue;
 				// Every box overlapped before the first push is touched, even where that push
 				// already freed the body from it.
@@ -73,7 +69,7 @@ namespace UnityEngine {
 			foreach (BoxCollider2D a in boxes) {
 				foreach (BoxCollider2D b in boxes) {
 					if (a.id >= b.id || !(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject) continue;
-					if ((Body(a) != null || Body(b) != null) && Overlap(a, a.Center(a.transform.position), b, b.Center(b.transform.position))) nowOverlapping.Add(Pair(a, b));
+					if ((a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null) && Overlap(a, a.Center(a.transform.position), b, b.Center(b.transform.position))) nowOverlapping.Add(Pair(a, b));
 				}
 			}
 
