@@ -166,6 +166,7 @@ public class SocialNetworking : MonoBehaviour
 	
 	void loginFailedEvent( P31Error error )
 	{
+		scorePost = false;
 		if (Localization.language.Equals ("Spanish")) {
 			MobileNativePopups.OpenAlertDialog ("Facebook", facebookLoginErrorEs, okEs, ()=> {
 				Debug.Log ("dialog");
@@ -195,6 +196,7 @@ public class SocialNetworking : MonoBehaviour
 	
 	void reauthorizationFailedEvent( P31Error error )
 	{
+		scorePost = false;
 		if (Localization.language.Equals ("Spanish")) {
 			MobileNativePopups.OpenAlertDialog ("Facebook", facebookLoginErrorEs, okEs, ()=> {
 				Debug.Log ("dialog");
@@ -318,6 +320,7 @@ public class SocialNetworking : MonoBehaviour
 
 	void twitterLoginFailed( string error ){
 		busyTwitter = false;
+		scorePost = false;
 		if (Localization.language.Equals ("Spanish")) {
 			MobileNativePopups.OpenAlertDialog ("Twitter", twitterLoginErrorEs, okEs, ()=> {
 				Debug.Log ("dialog");
@@ -408,7 +411,7 @@ public class SocialNetworking : MonoBehaviour
 	/// <summary>
 	/// Score posts are sent without asking; promotion tweets need a yes in the dialog. busyTwitter is
 	/// cleared here; scorePost lasts until twitterPostSucceeded or twitterPostFailed, which pick the
-	/// achievement by it.
+	/// achievement by it, or until twitterLoginFailed.
 	/// </summary>
 	void AskToTweet(){
 		if (scorePost) {

@@ -61,6 +61,9 @@ public class SocialTests {
 		Assert.Contains("[playgames] progress sociable_twitter 100", output);
 		Assert.Contains("[playgames] progress sociable_facebook 100", output);
 		Assert.DoesNotContain("relaciones_publicas", output);
+		string back = "; dialog 1; call ingameMenu mainMenu; wait 1; call menu ";
+		Assert.Contains("[dialog] Facebook: Do you want", Host.Run(Ended + "; call ingameMenu twitter" + back + "facebook; wait 0.2", null, "STANDIN_REFUSE=twitter"));
+		Assert.Contains("[dialog] Twitter: Do you want", Host.Run(Ended + "; call ingameMenu facebook; wait 0.2" + back + "twitter; wait 0.2", null, "STANDIN_REFUSE=facebook"));
 	}
 
 	[Fact]
