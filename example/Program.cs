@@ -38,6 +38,7 @@ static class Program {
 			break;
 		case "call":
 			if (target == null) Console.WriteLine("no active object " + words[1]);
+			else if (words[2] == "OnClick" && target.GetComponent<BoxCollider>() is BoxCollider button && !button.enabled) Console.WriteLine(words[1] + " is off: its collider can't be tapped");
 			else if (words.Length < 4) target.SendMessage(words[2]);
 			else target.SendMessage(words[2], (object)GameObject.Find(words[3]) ?? Argument(words[3]));
 			break;

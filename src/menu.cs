@@ -208,6 +208,9 @@ public class menu : MonoBehaviour {
 	private void menuTransition(int newPanel){
 		buttonBeep();
 
+		//enciende el panel a donde se transiciona
+		menuPanels[newPanel].SetActive(true);
+
 		//apaga todos los collider
 		foreach(BoxCollider col in menuPanels[newPanel].GetComponentsInChildren<BoxCollider>()){
 			col.enabled=false;
@@ -215,9 +218,6 @@ public class menu : MonoBehaviour {
 		foreach(BoxCollider col in menuPanels[activePanel].GetComponentsInChildren<BoxCollider>()){
 			col.enabled=false;
 		}
-
-		//enciende el panel a donde se transiciona
-		menuPanels[newPanel].SetActive(true);
 
 		//mueve el panel actual
 		TweenPosition tw = menuPanels[activePanel].GetComponents<TweenPosition>()[0];

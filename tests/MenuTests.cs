@@ -47,11 +47,13 @@ public class MenuTests {
 
 	[Fact]
 	public void PanelsSlideAndTheirButtonsWaitForTheSlide() {
-		string output = Host.Run("wait 1; call menu trans3; wait 0.3; show menu; wait 0.4; show menu");
+		string output = Host.Run("wait 1; call menu trans3; wait 0.3; show menu; call volver OnClick; wait 0.4; show menu");
 		string sliding = Shown.Before(Shown.After(output, "call menu trans3"), "wait 0.4");
 		Assert.InRange(Shown.At(sliding, "inicio").y, -699, -1);
 		Assert.InRange(Shown.At(sliding, "opciones").y, 1, 699);
 		Assert.Contains("(off)", Shown.Line(sliding, "jugar"));
+		Assert.Contains("(off)", Shown.Line(sliding, "subirMusica"));
+		Assert.Contains("volver is off", sliding);
 		string after = Shown.After(output, "wait 0.4");
 		Assert.DoesNotContain("inicio", after);
 		Assert.Contains("opciones (0, 0)", after);
