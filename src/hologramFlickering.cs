@@ -7,10 +7,11 @@ public class hologramFlickering : MonoBehaviour
     private int state;
 
     // Use this for initialization
-    void Start()
+    void OnEnable()
     {
         sprite = GetComponent<UISprite>();
         state = 0;
+        sprite.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 
         // Idle 2 to 4 seconds between flicker bursts.
         StartCoroutine(changeState(Random.Range(2f, 4f)));

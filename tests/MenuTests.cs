@@ -164,7 +164,7 @@ public class MenuTests {
 
 	[Fact]
 	public void TheMenuDecorationsMove() {
-		string output = Host.Run("wait 1; call menu trans1; show nave; wait 1; show nave" + string.Concat(Enumerable.Repeat("; wait 0.1; show holograma", 45)));
+		string output = Host.Run("wait 1; call menu trans1; show nave; wait 1; show nave; call menu trans3; wait 1; call menu trans1" + string.Concat(Enumerable.Repeat("; wait 0.05; show holograma", 100)));
 		string[] nave = output.Split("> show nave").Skip(1).ToArray();
 		Assert.InRange(Shown.At(nave[1], "nave").x - Shown.At(nave[0], "nave").x, 150, 160);
 		Assert.Matches(@"holograma \(0, -220\) sprite holograma alpha 0\.[234]", output);
