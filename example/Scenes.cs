@@ -118,7 +118,7 @@ static class Scenes {
 				for (int s = 1; s <= 3; s++) Sprite("estrella" + s, tile, -60 + 40 * s, 60, "estrellaOff");
 				Label("tiempo", tile, 0, -60, "");
 				Label("grins", tile, 0, -90, "0");
-				Sprite("Off", tile, 0, 0, "nivelBloqueado");
+				if (n > 0) Sprite("Off", tile, 0, 0, "nivelBloqueado");
 				string load = "loadLevel" + (w + 1) + "_" + (n + 1);
 				Button("On", tile, 0, 0, () => root.SendMessage(load)).GetComponent<UISprite>().spriteName = "nivel" + (n + 1);
 			}

@@ -138,6 +138,7 @@ public class MenuTests {
 		Assert.Contains("Off (", nivel3);
 		Assert.DoesNotContain("On (", nivel3);
 		Assert.Contains("estrella1 (-410, 160) sprite estrellaOn", output);
+		Assert.DoesNotContain("Off (", Block(output, "Nivel0", "Nivel1"));
 		Assert.Contains("estrella2 (-370, 160) sprite estrellaOff", output);
 		Assert.Contains("tiempo (-390, 40) \"--:--.---\"", output);
 	}
