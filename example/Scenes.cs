@@ -152,7 +152,7 @@ static class Scenes {
 		creditos.AddComponent<UIPanel>();
 		creditos.AddComponent<UIScrollView>();
 		creditos.AddComponent<creditsScroll>();
-		string[] credits = { "The Box Dash Game", "programming", "art", "music", "thanks for playing" };
+		string[] credits = { "credits", "programming", "art", "music", "thanks for playing" };
 		for (int i = 0; i < credits.Length; i++) Label("credito" + i, creditos, 0, -300 * i, credits[i]);
 
 		GameObject masJuegos = m.menuPanels[5];

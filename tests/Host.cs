@@ -5,7 +5,7 @@ using System.IO;
 /// <summary>Runs the host as a person does: the start command with typed commands on its input.</summary>
 static class Host {
 	public static string NewData() {
-		string dir = Path.Combine(Path.GetTempPath(), "boxdash-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		return dir;
 	}

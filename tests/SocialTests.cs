@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Prime31;
 using TheNextFlow.UnityPlugins;
@@ -7,6 +8,8 @@ using UnityEngine;
 using Xunit;
 
 public class SocialTests {
+	// The game's title, as SocialNetworking's own field holds it.
+	static readonly string Title = (string)typeof(SocialNetworking).GetField("title", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 	const string Ended = "wait 1; call menu loadLevel1_1; wait 0.1; call ingameMenu startGame; wait 1; hold Horizontal 1; wait 3.8; press Jump; wait 12";
 
 	[Fact]
@@ -31,7 +34,7 @@ public class SocialTests {
 	public void MenuTweetAsksPostsThanksAndIgnoresASecondTapWhileBusy() {
 		string output = Host.Run("wait 1; call menu twitter; call menu twitter; wait 0.2; dialog 1; wait 0.1; dialog 1");
 		Assert.Single(Regex.Matches(output, @"\[dialog\] Twitter: Do you want to share this game on Twitter\? \[Yes\] \[No\]"));
-		Assert.Contains("[twitter] New 2D platform adventure: The Box Dash Game. Try it! http://link.example/boxdash #AppStore #GooglePlay #mobilegames\n", output);
+		Assert.Contains("[twitter] New 2D platform adventure: " + Title + ". Try it! http://link.example/boxdash #AppStore #GooglePlay #mobilegames\n", output);
 		Assert.Contains("[playgames] progress relaciones_publicas_twitter 100", output);
 		Assert.Contains("[dialog] Twitter: Tweet sent. Thanks for sharing. [Ok]", output);
 		string spanish = Host.Run("wait 1; call menu twitter; wait 0.2; dialog 2; wait 0.2", Host.Saved("Idioma string Spanish"));
@@ -44,7 +47,7 @@ public class SocialTests {
 	public void MenuFacebookPostAsksPostsWithItsLinkAndThanks() {
 		string output = Host.Run("wait 1; call menu facebook; wait 0.2; dialog 1; wait 0.1; prefs");
 		Assert.Contains("[dialog] Facebook: Do you want to share this game on Facebook? [Yes] [No]", output);
-		Assert.Contains("[facebook] New 2D platform adventure: The Box Dash Game. Try it! | http://link.example/boxdash | The Box Dash Game | http://www.studio.example/boxdashgame/social.png | Example Studio\n", output);
+		Assert.Contains("[facebook] New 2D platform adventure: " + Title + ". Try it! | http://link.example/boxdash | " + Title + " | http://www.studio.example/boxdashgame/social.png | Example Studio\n", output);
 		Assert.Contains("[playgames] progress relaciones_publicas_facebook 100", output);
 		Assert.Contains("[dialog] Facebook: Message post. Thanks for sharing. [Ok]", output);
 		Assert.Contains("facebookUse\tint\t1", output);
