@@ -2,8 +2,6 @@ using System.Linq;
 using Xunit;
 
 public class LevelObjectTests {
-	const string Playing = "wait 1; call menu loadLevel1_1; wait 0.1; call ingameMenu startGame; wait 1";
-
 	static string Polls(int count, string command) {
 		return string.Concat(Enumerable.Repeat("; wait 0.1; " + command, count));
 	}
@@ -11,7 +9,7 @@ public class LevelObjectTests {
 	[Fact]
 	public void BeltsCarryThePlayerAndCratesBackwardsAndLetGoWhenTheyLeave() {
 		// The belt spans x 0 to 4 and runs at -1.5; the crate drops onto it at x 3.
-		string output = Host.Run(Playing + "; hold Horizontal -1; wait 1.2; hold Horizontal 0; show player; wait 1; show cinta; show caja; show player; wait 1; show player; wait 1; show player; wait 6; show caja");
+		string output = Host.Run(LevelTests.Started + "; hold Horizontal -1; wait 1.2; hold Horizontal 0; show player; wait 1; show cinta; show caja; show player; wait 1; show player; wait 1; show player; wait 6; show caja");
 		float onBelt = Shown.At(Shown.Before(output, "wait 1; show cinta".Split(';')[0] + "\n> show cinta"), "player").x;
 		string carried = Shown.Before(Shown.After(output, "show cinta"), "wait 1");
 		Assert.Contains("cinta (2, 0) reverse", carried);
@@ -30,14 +28,14 @@ public class LevelObjectTests {
 		Assert.True(splashes.Length >= 6, output);
 		for (int i = 1; i < splashes.Length; i++) Assert.InRange(splashes[i] - splashes[i - 1], 39, 61);
 		Assert.Contains("[audio] agua: chapoteo volume 0.375", output);
-		string away = Host.Run(Playing + "; hold Horizontal 1; wait 3; hold Horizontal 0; wait 6; show player; wait 10");
+		string away = Host.Run(LevelTests.Started + "; hold Horizontal 1; wait 3; hold Horizontal 0; wait 6; show player; wait 10");
 		Assert.DoesNotContain("chapoteo", Shown.After(away, "show player"));
 	}
 
 	[Fact]
 	public void ThePlayerSplashesIntoTheWaterWithTheEffectsVolume() {
 		// The jump clears the crate on the belt; the launcher's first crate comes 4 s after the start.
-		string output = Host.Run(Playing + "; hold Horizontal -1; wait 0.6; press Jump; wait 3; show player", Host.Saved("musicVolume int 8", "sfxVolume int 4"));
+		string output = Host.Run(LevelTests.Started + "; hold Horizontal -1; wait 0.6; press Jump; wait 3; show player", Host.Saved("musicVolume int 8", "sfxVolume int 4"));
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "chapoteo"));
 		Assert.Contains("[audio] agua: chapoteo volume 0.5\n", output);
 		Assert.True(Shown.At(output, "player").y < -1);
@@ -45,7 +43,7 @@ public class LevelObjectTests {
 
 	[Fact]
 	public void TheSpikeBoxSoundsAndDipsOnlyWhenLandedOn() {
-		string output = Host.Run(Playing + "; hold Horizontal 1; wait 4.6; show player; press Jump; wait 0.3; hold Horizontal 0; wait 0.75" + Polls(6, "show cajaPinchos") + "; wait 1; show player");
+		string output = Host.Run(LevelTests.Started + "; hold Horizontal 1; wait 4.6; show player; press Jump; wait 0.3; hold Horizontal 0; wait 0.75" + Polls(6, "show cajaPinchos") + "; wait 1; show player");
 		Assert.Equal(29.1f, Shown.At(Shown.Before(output, "press Jump"), "player").x, 1);
 		Assert.DoesNotContain("pinchos", Shown.Before(output, "press Jump"));
 		string landed = Shown.After(output, "press Jump");
@@ -56,7 +54,7 @@ public class LevelObjectTests {
 
 	[Fact]
 	public void TheDecorationsMove() {
-		string output = Host.Run(Playing + "; show motor; show ventilador; show pinchosBalancea; show plataformaFondo" + Polls(30, "show sombraCaja; show plataformaFondo"));
+		string output = Host.Run(LevelTests.Started + "; show motor; show ventilador; show pinchosBalancea; show plataformaFondo" + Polls(30, "show sombraCaja; show plataformaFondo"));
 		Assert.Matches(@"aspas \(24, 5\) rot \d", output);
 		Assert.Matches(@"ventilador \(34, 5\) rot \d", output);
 		Assert.Matches(@"pinchosBalancea \(50, 3.2\) rot \d", output);
@@ -71,7 +69,7 @@ public class LevelObjectTests {
 
 	[Fact]
 	public void ThePressurePlatformLightsWhileThePlayerStandsOnIt() {
-		string output = Host.Run(Playing + "; hold Horizontal 1; wait 3.8; press Jump; wait 2.2; hold Horizontal 0; wait 0.5; show plataforma; hold Horizontal 1; wait 1; show plataforma");
+		string output = Host.Run(LevelTests.Started + "; hold Horizontal 1; wait 3.8; press Jump; wait 2.2; hold Horizontal 0; wait 0.5; show plataforma; hold Horizontal 1; wait 1; show plataforma");
 		Assert.Contains("  on (40, -0.5) sprite plataformaOn", Shown.Before(output, "hold Horizontal 1\n> wait 1"));
 		Assert.Contains("  off (40, -0.5) sprite plataformaOff", Shown.After(output, "show plataforma"));
 	}

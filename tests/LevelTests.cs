@@ -2,7 +2,7 @@ using Xunit;
 
 public class LevelTests {
 	// Level 1-1 loaded from the menu and started: the player is free from the next frame on.
-	const string Started = "wait 1; call menu loadLevel1_1; wait 0.1; call ingameMenu startGame; wait 1";
+	internal const string Started = "wait 1; call menu loadLevel1_1; wait 0.1; call ingameMenu startGame; wait 1";
 	// Runs right, jumps the spike box at x 30 and reaches the exit door at x 46.
 	const string ToTheExit = "; hold Horizontal 1; wait 3.8; press Jump; wait 12";
 
