@@ -40,8 +40,10 @@ public class belt : MonoBehaviour {
 		if (col.gameObject.name == "player" || col.gameObject.CompareTag ("Caja")) {
 			col.gameObject.SendMessage ("setBeltVel", new Vector2 (x,y));
 			col.gameObject.SendMessage ("increaseBelts");
-			exitFlag = true;
-			playerFlag = true;
+			if (col.gameObject.name == "player") {
+				exitFlag = true;
+				playerFlag = true;
+			}
 		}
 	}
 	void OnTriggerStay2D(Collider2D col){

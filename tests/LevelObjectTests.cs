@@ -1,6 +1,9 @@
+using System;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
+[Collection("In process")]
 public class LevelObjectTests {
 	static string Polls(int count, string command) {
 		return string.Concat(Enumerable.Repeat("; wait 0.1; " + command, count));
@@ -18,6 +21,40 @@ public class LevelObjectTests {
 		string[] after = output.Split("> show player").Skip(3).ToArray();
 		Assert.Equal(Shown.At("\n" + after[0], "player").x, Shown.At("\n" + after[1], "player").x);
 		Assert.Contains("no active object caja", output);
+	}
+
+	static GameObject Box(string name, float x, float y, float width, float height) {
+		GameObject go = new GameObject(name);
+		go.transform.position = new Vector3(x, y, 0);
+		go.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+		return go;
+	}
+
+	[Fact]
+	public void ACrateLandingOnOneBeltLeavesThePlayerRidingAnother() {
+		// The host's level has one belt, so this scene is built here: the player stands on the left
+		// belt and a crate drops onto the right one.
+		Environment.SetEnvironmentVariable("GAME_DATA", Host.NewData());
+		GameObject[] scene = { Box("suelo", 0, -0.5f, 20, 1), Box("cinta", -4, 0.2f, 4, 0.4f), Box("cinta", 4, 0.2f, 4, 0.4f), Box("player", -4, 0.5f, 0.8f, 1), Box("caja", 4, 3, 1, 1) };
+		foreach (GameObject cinta in scene.Where(go => go.name == "cinta")) {
+			cinta.GetComponent<BoxCollider2D>().isTrigger = true;
+			belt conveyor = cinta.AddComponent<belt>();
+			conveyor.velocidad = -1;
+			conveyor.anim = cinta.AddComponent<Animator>();
+		}
+		scene[3].AddComponent<Rigidbody2D>();
+		scene[3].AddComponent<player>().state = -1;
+		scene[4].tag = "Caja";
+		scene[4].AddComponent<Rigidbody2D>();
+		scene[4].AddComponent<caja>();
+		try {
+			for (int frame = 0; frame < 75; frame++) Engine.Frame();
+			Assert.True(scene[4].transform.position.y < 0.6f);
+			Assert.InRange(scene[3].transform.position.x, -5.6f, -5.4f);
+		} finally {
+			foreach (GameObject go in scene) UnityEngine.Object.Destroy(go);
+			Engine.Frame();
+		}
 	}
 
 	[Fact]

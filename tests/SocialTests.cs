@@ -7,6 +7,7 @@ using TheNextFlow.UnityPlugins;
 using UnityEngine;
 using Xunit;
 
+[Collection("In process")]
 public class SocialTests {
 	// The game's title, as SocialNetworking's own field holds it.
 	static readonly string Title = (string)typeof(SocialNetworking).GetField("title", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
