@@ -153,7 +153,8 @@ public class SocialNetworking : MonoBehaviour
 	
 	/// <summary>
 	/// A valid session lacking publish_actions means publish permission is missing, so it is
-	/// requested; a session that already has it triggers nothing further here.
+	/// requested; a session that already has it goes on with the pending post, as after a
+	/// reauthorization.
 	/// </summary>
 	void loginSucceededEvent()
 	{
@@ -161,6 +162,11 @@ public class SocialNetworking : MonoBehaviour
 		{
 			// Login failed because the user revoked some permissions, attempt to get the correct permissions again.
 			FacebookCombo.reauthorizeWithPublishPermissions( new string[] { "publish_actions","publish_stream" }, FacebookSessionDefaultAudience.Friends );
+		} else if (scorePost) {
+			PostMessageToFacebook();
+		} else if (askForPost) {
+			AskToPostMessageToFacebook();
+			askForPost=false;
 		}
 	}
 	
@@ -179,8 +185,9 @@ public class SocialNetworking : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The only place a pending post resumes after login: scorePost takes priority over askForPost;
-	/// resetting facebookCount keeps the start-up auto-login alive.
+	/// A pending post resumes here, or in loginSucceededEvent when the permission was already
+	/// granted: scorePost takes priority over askForPost; resetting facebookCount keeps the
+	/// start-up auto-login alive.
 	/// </summary>
 	void reauthorizationSucceededEvent()
 	{
@@ -223,7 +230,7 @@ public class SocialNetworking : MonoBehaviour
 	
 	/// <summary>
 	/// askForPost makes the share prompt appear once permissions arrive via
-	/// reauthorizationSucceededEvent.
+	/// reauthorizationSucceededEvent, or at once in loginSucceededEvent when already granted.
 	/// </summary>
 	public void PostToFacebook(){
 		askForPost = true;

@@ -110,6 +110,19 @@ public class SocialTests {
 	}
 
 	[Fact]
+	public void AShareAsksAtOnceWhenTheSessionOpensWithThePublishPermission() {
+		// The account granted publishing before, so the new session already holds it.
+		Action granted = () => FacebookCombo.getSessionPermissions().Add("publish_actions");
+		FacebookManager.sessionOpenedEvent = granted + FacebookManager.sessionOpenedEvent;
+		string output = InProcess(() => {
+			GameObject.Find("SocialNetworking").SendMessage("PostToFacebook");
+			Engine.Frame();
+		});
+		FacebookManager.sessionOpenedEvent -= granted;
+		Assert.Contains("[dialog] Facebook: Do you want to share this game on Facebook? [Yes] [No]", output);
+	}
+
+	[Fact]
 	public void PlayGamesButtonSignsInFirstWhenSignedOut() {
 		Environment.SetEnvironmentVariable("STANDIN_REFUSE", "playgames");
 		string output = InProcess(() => {
