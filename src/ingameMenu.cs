@@ -291,6 +291,9 @@ public class ingameMenu : MonoBehaviour {
 			}
 			// Si has conseguido más que por el momento, te lo reporta
 			if(grinsNivel < control.score || estrellasNivel < this.estrellasNivel){
+				// Only gains are sent: the saved bests never go down.
+				if(grinsNivel > control.score) grinsNivel = control.score;
+				if(estrellasNivel > this.estrellasNivel) estrellasNivel = this.estrellasNivel;
 				int grinsTotal = 0;
 					// Guardamos los grins totales
 				for(int i = 0; i < gameData.nivelesNum[gameData.mundo - 1]; i ++){
