@@ -39,7 +39,7 @@ public class end2 : MonoBehaviour {
 			puertaOn.position = new Vector3(puertaOn.position.x, puertaOn.position.y + incremento, puertaOn.position.z);
 
 			// puertaOff follows puertaOn's y so both sprites stay aligned.
-			puertaOff.position = new Vector3(puertaOff.position.x, puertaOn.position.y + incremento, puertaOff.position.z);
+			puertaOff.position = new Vector3(puertaOff.position.x, puertaOn.position.y, puertaOff.position.z);
 
 			if (puertaOn.position.y >= endPosition)
 			{
@@ -55,7 +55,7 @@ public class end2 : MonoBehaviour {
 
 			puertaOn.position = new Vector3(puertaOn.position.x, puertaOn.position.y - incremento, puertaOn.position.z);
 
-			puertaOff.position = new Vector3(puertaOff.position.x, puertaOn.position.y - incremento, puertaOff.position.z);
+			puertaOff.position = new Vector3(puertaOff.position.x, puertaOn.position.y, puertaOff.position.z);
 
 			if (puertaOn.position.y < endPosition)
 			{
