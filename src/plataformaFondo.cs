@@ -18,7 +18,7 @@ public class plataformaFondo : MonoBehaviour {
 			}
 		}
 		sprites[0].gameObject.SetActive(false);
-		sprites[Random.Range(0,4)].gameObject.SetActive(true);
+		sprites[Random.Range(0,5)].gameObject.SetActive(true);
 		iniY = transform.position.y;
 		// Makes the direction of travel match the sign of positionTo. A positionTo of 0 never
 		// resets.
@@ -34,7 +34,7 @@ public class plataformaFondo : MonoBehaviour {
 			for(int i=0; i<5;i++){
 				sprites[i].gameObject.SetActive(false);
 			}
-			sprites[Random.Range(0,4)].gameObject.SetActive(true);
+			sprites[Random.Range(0,5)].gameObject.SetActive(true);
 		}
 	}
 }
