@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System_Collections = System.Collections;
 
 /// <summary>
 /// Fills the more-games list, first from the PlayerPrefs cache and then from the server.
@@ -19,7 +18,7 @@ public class moregames : MonoBehaviour {
 		// gameItems survives scene loads. menu.dataInit clears it, so tiles are rebuilt here once
 		// per menu visit.
 		if(gameData.gameItems==null){
-			gameData.gameItems = new System_Collections.ArrayList();
+			gameData.gameItems = new ArrayList();
 			if(PlayerPrefs.HasKey("moregames")){
 				int current = PlayerPrefs.GetInt("moregames");
 				if(current>0) error.SetActive(false);
