@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class menuLevelUpdate : MonoBehaviour {
 	public int mundo; 
 	private int nivel;
-	private static Dictionary<string, int> nk;
 
 
 	void Start () {
@@ -45,11 +42,11 @@ public class menuLevelUpdate : MonoBehaviour {
 				break;
 			case "grins":
 				if((PlayerPrefs.HasKey(mundo.ToString() + gameObject.name + "grins"))){
-					Int32 temp = PlayerPrefs.GetInt(mundo.ToString() + gameObject.name + "grins");
-					child.gameObject.GetComponent<UILabel>().text = temp.ToString();
+					int grins = PlayerPrefs.GetInt(mundo.ToString() + gameObject.name + "grins");
+					child.gameObject.GetComponent<UILabel>().text = grins.ToString();
 					// 35 grins is the full amount for a level, the same figure used in the menu's
 					// percentage.
-					if(temp == 35) child.gameObject.GetComponent<UILabel>().color = Color.green;
+					if(grins == 35) child.gameObject.GetComponent<UILabel>().color = Color.green;
 				}
 
 				break;
