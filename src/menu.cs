@@ -1,6 +1,4 @@
 using System.Collections;
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -43,8 +41,7 @@ public class menu : MonoBehaviour {
 					if(estrellas==3) gameData.nivelesThree[mundoiter]++;
 				}
 				if(PlayerPrefs.HasKey(mundoiter + "Nivel"+i+"grins")){
-					Int32 temp = PlayerPrefs.GetInt(mundoiter + "Nivel"+i+"grins");
-					gameData.grinsTotal[mundoiter]+=temp;
+					gameData.grinsTotal[mundoiter]+=PlayerPrefs.GetInt(mundoiter + "Nivel"+i+"grins");
 				}
 			}
 		}
