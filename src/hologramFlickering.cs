@@ -11,7 +11,7 @@ public class hologramFlickering : MonoBehaviour
     {
         sprite = GetComponent<UISprite>();
         state = 0;
-        sprite.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+        sprite.color = Color.white;
 
         // Idle 2 to 4 seconds between flicker bursts.
         StartCoroutine(changeState(Random.Range(2f, 4f)));
@@ -30,7 +30,7 @@ public class hologramFlickering : MonoBehaviour
             }
             else
             {
-                sprite.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+                sprite.color = Color.white;
             }
             state += Random.Range(1, 3);
             StartCoroutine(changeState(Random.Range(0.025f, 0.05f)));
@@ -39,7 +39,7 @@ public class hologramFlickering : MonoBehaviour
         {
             // Restore full opacity before the next idle gap.
             state = 0;
-            sprite.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+            sprite.color = Color.white;
             StartCoroutine(changeState(Random.Range(2f, 4f)));
         }
     }
