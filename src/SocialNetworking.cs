@@ -255,13 +255,13 @@ public class SocialNetworking : MonoBehaviour
 	
 	void AskToPostMessageToFacebook(){
 		if (Localization.language.Equals ("Spanish")) {
-			MobileNativePopups.OpenAlertDialog ("Facebook", postToFacebookEs, yesEs, "No", ()=> {
+			MobileNativePopups.OpenAlertDialog ("Facebook", postToFacebookEs, yesEs, noEs, ()=> {
 				PostMessageToFacebook();
 			}, ()=> {
 				Debug.Log ("dialog");
 			});
 		} else {
-			MobileNativePopups.OpenAlertDialog ("Facebook", postToFacebookEn, yesEn, "No", ()=> {
+			MobileNativePopups.OpenAlertDialog ("Facebook", postToFacebookEn, yesEn, noEn, ()=> {
 				PostMessageToFacebook();
 			}, ()=> {
 				Debug.Log ("dialog");
@@ -424,13 +424,13 @@ public class SocialNetworking : MonoBehaviour
 		if (scorePost) {
 			TwitterCombo.postStatusUpdate (message + " " + link + tags);
 		} else if (Localization.language.Equals ("Spanish")) {
-			MobileNativePopups.OpenAlertDialog ("Twitter", postToTwitterEs, yesEs, "No", ()=> {
+			MobileNativePopups.OpenAlertDialog ("Twitter", postToTwitterEs, yesEs, noEs, ()=> {
 				TwitterCombo.postStatusUpdate (message + " " + link + tags);
 			},()=> {
 				Debug.Log ("dialog");
 			});
 		} else {
-			MobileNativePopups.OpenAlertDialog ("Twitter", postToTwitterEn, yesEn, "No", ()=> {
+			MobileNativePopups.OpenAlertDialog ("Twitter", postToTwitterEn, yesEn, noEn, ()=> {
 				TwitterCombo.postStatusUpdate (message + " " + link + tags);
 			}, ()=> {
 				Debug.Log ("dialog");
@@ -457,7 +457,7 @@ public class SocialNetworking : MonoBehaviour
 				});
 			}
 		} else {
-			Social.localUser.Authenticate (gameCenterLogin2);
+			Social.localUser.Authenticate (gameCenterLoginShowUI);
 		}
 	}
 	public void OnGamecenterLogin( ) {
@@ -482,7 +482,7 @@ public class SocialNetworking : MonoBehaviour
 			}
 		}
 	}
-	void gameCenterLogin2(bool success){
+	void gameCenterLoginShowUI(bool success){
 		if (gamecenterButtonPressed && success) {
 			gamecenterButtonPressed = false;
 			if (Localization.language.Equals ("Spanish")) {
