@@ -54,34 +54,34 @@ public class ingameMenu : MonoBehaviour {
 		// controls stays hidden until starting() shows it.
 		if(Camera.allCameras[0].aspect < 1.6f){
 			controls.SetActive(true);
-			Transform[] tempControl = controls.GetComponentsInChildren<Transform>();
+			Transform[] controlChildren = controls.GetComponentsInChildren<Transform>();
 			// Below 1.3 the shift is larger: left and right move 150 units and jump moves back
 			// 110, against 50 and 10 otherwise.
 			if(Camera.allCameras[0].aspect < 1.3f){
-				for (int i = 0; i < tempControl.Length; i++) {
-					switch(tempControl[i].gameObject.name) {
+				for (int i = 0; i < controlChildren.Length; i++) {
+					switch(controlChildren[i].gameObject.name) {
 					case "btn1_left":
-						tempControl[i].localPosition = new Vector3(tempControl[i].localPosition.x + 150, tempControl[i].localPosition.y, tempControl[i].localPosition.z);
+						controlChildren[i].localPosition = new Vector3(controlChildren[i].localPosition.x + 150, controlChildren[i].localPosition.y, controlChildren[i].localPosition.z);
 						break;
 					case "btn2_right":
-						tempControl[i].localPosition = new Vector3(tempControl[i].localPosition.x + 150, tempControl[i].localPosition.y, tempControl[i].localPosition.z);
+						controlChildren[i].localPosition = new Vector3(controlChildren[i].localPosition.x + 150, controlChildren[i].localPosition.y, controlChildren[i].localPosition.z);
 						break;
 					case "btn3_jump":
-						tempControl[i].localPosition = new Vector3(tempControl[i].localPosition.x - 110, tempControl[i].localPosition.y, tempControl[i].localPosition.z);
+						controlChildren[i].localPosition = new Vector3(controlChildren[i].localPosition.x - 110, controlChildren[i].localPosition.y, controlChildren[i].localPosition.z);
 						break;
 					}
 				}
 			}else{
-				for (int i = 0; i < tempControl.Length; i++) {
-					switch(tempControl[i].gameObject.name) {
+				for (int i = 0; i < controlChildren.Length; i++) {
+					switch(controlChildren[i].gameObject.name) {
 					case "btn1_left":
-						tempControl[i].localPosition = new Vector3(tempControl[i].localPosition.x + 50, tempControl[i].localPosition.y, tempControl[i].localPosition.z);
+						controlChildren[i].localPosition = new Vector3(controlChildren[i].localPosition.x + 50, controlChildren[i].localPosition.y, controlChildren[i].localPosition.z);
 						break;
 					case "btn2_right":
-						tempControl[i].localPosition = new Vector3(tempControl[i].localPosition.x + 50, tempControl[i].localPosition.y, tempControl[i].localPosition.z);
+						controlChildren[i].localPosition = new Vector3(controlChildren[i].localPosition.x + 50, controlChildren[i].localPosition.y, controlChildren[i].localPosition.z);
 						break;
 					case "btn3_jump":
-						tempControl[i].localPosition = new Vector3(tempControl[i].localPosition.x - 10, tempControl[i].localPosition.y, tempControl[i].localPosition.z);
+						controlChildren[i].localPosition = new Vector3(controlChildren[i].localPosition.x - 10, controlChildren[i].localPosition.y, controlChildren[i].localPosition.z);
 						break;
 					}
 				}
